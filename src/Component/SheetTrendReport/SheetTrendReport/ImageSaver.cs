@@ -1,0 +1,12 @@
+namespace SheetTrendReport
+{
+    using System.Drawing;
+
+    public class ImageSaver
+    {
+        public virtual void Save(Image image, string fileName)
+        {
+            image.Save(fileName);
+        }
+    }
+}
