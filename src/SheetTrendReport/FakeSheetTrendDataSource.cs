@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using ATSIICore;
 using Report;
-using XRite.Collections;
+using AlraLio.Utility.Collections;
 
 namespace SheetTrendReport
 {
@@ -64,6 +64,7 @@ namespace SheetTrendReport
 
             return new XBarTrendGraphData(
                 data.Name,
+                string.Empty,
                 "Sheets",
                 string.Empty,
                 xbarValues,

@@ -1,4 +1,4 @@
-using XRite.Localization;
+using AlraLio.Localization;
 
 namespace SheetTrendReport
 {

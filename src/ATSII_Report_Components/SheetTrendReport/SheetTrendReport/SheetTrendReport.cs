@@ -61,7 +61,7 @@ namespace SheetTrendReport
             ISheetTrendStructureBuilder sheetStructureBuilder = new SheetTrendStructureBuilder(new XBarTrendGraphGenerator(), reportStructureBuilder, imageSaver, fileUtility);
             ISheetTrendGraphGenerator graphGenerator = new SheetTrendGraphGenerator("SheetTrendReport", sheetStructureBuilder, reportHelper);
 
-            IResourceBundle resources = new ResourceBundleReport();
+            IResourceBundle resources = new ResourceBundleSheetTrendReport();
             IDBSheetTrendSheetSource sheetSource = new DBSheetTrendSheetSource(calculator);
             IDBSheetTrendDataFactory factoryItem = new DBSheetTrendDataFactory(resources);
             IDBSheetTrendDataSource dataSource = new DBSheetTrendDataSource(jobReportSource, sheetSource, factoryItem, reportHelper, resources);
@@ -81,7 +81,7 @@ namespace SheetTrendReport
 
         public string GetName()
         {
-            return ResourceBundleReport.GetResourceBundle().GetString("Sheet Trend Report");
+            return ResourceBundleSheetTrendReport.GetResourceBundle().GetString("Sheet Trend Report");
         }
     }
 }

@@ -1,6 +1,6 @@
 using ATSIICore;
 using System.Collections.Generic;
-using XRite.Utility.Collections;
+using AlraLio.Utility.Collections;
 using Report;
 
 namespace SheetTrendReport
