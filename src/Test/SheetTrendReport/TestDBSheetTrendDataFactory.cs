@@ -4,8 +4,8 @@ using ATSIICore;
 using ATSIICore.TargetTolerance;
 using NUnit.Framework;
 using Rhino.Mocks;
-using XRite.Localization;
-using XRite.Utility.Rhino;
+using AlraLio.Localization;
+using AlraLio.Utility.Rhino;
 
 #endregion
 
@@ -43,7 +43,6 @@ namespace SheetTrendReport
             Expect.Call(targetInfo.ActionTolerance).Return(3.3);
             Expect.Call(targetInfo.ControlTolerance).Return(4.4);
             Expect.Call(source.Attribute).Return(EAttributeType.Caliper);
-            Expect.Call(resources.GetTranslatedString(EAttributeType.Caliper.ToString())).Return("attribute");
             Expect.Call(source.XBarValues).Return(xbarValues);
             Expect.Call(source.HighValues).Return(highValues);
             Expect.Call(source.LowValues).Return(lowValues);
@@ -53,7 +52,7 @@ namespace SheetTrendReport
                 delegate
                 {
                     // Execution
-                    Report.XBarTrendGraphData actual = target.CreateGraphData(targetInfo, colorKey, "sheets", source);
+                    Report.XBarTrendGraphData actual = target.CreateGraphData(targetInfo, colorKey.ColorName, "sheets", source);
 
                     // Verification
                     Assert.AreEqual(2.2, actual.Target);
@@ -64,7 +63,7 @@ namespace SheetTrendReport
                     Assert.AreEqual(lowValues, actual.LowValues);
                     Assert.AreEqual(sheets, actual.SheetIds);
                     Assert.AreEqual(-1, actual.OkSheetNumber);
-                    Assert.AreEqual("name-group\nattribute", actual.Title);
+                    Assert.AreEqual("name\nCaliper", actual.Title);
                     Assert.AreEqual("sheets", actual.XAxisTitle);
                     Assert.AreEqual("", actual.YAxisTitle);
                 });

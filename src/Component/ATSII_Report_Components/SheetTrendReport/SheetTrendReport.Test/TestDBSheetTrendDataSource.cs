@@ -50,12 +50,14 @@ namespace SheetTrendReport
         public void test_GetGraphData()
         {
             EAttributeType attribA = EAttributeType.Color;
-            EAttributeType attribB = EAttributeType.UVColor;
+            EAttributeType attribB = EAttributeType.DotGain;
             Set attributes = new Set(new EAttributeType[] { attribA, attribB });
 
             IDeltaEParameters deltas = this.Mocks.CreateMock<IDeltaEParameters>();
 
             Expect.Call(jobSource.GetJobColorData(19, attributes, deltas, true)).Return(jobColorResults);
+            Expect.Call(jobColorResults.NumberSheets).Return(2);
+            Expect.Call(jobColorResults.NumberColorKeys).Return(2);
             Expect.Call(resources.GetTranslatedString("Sheets")).Return("sheets");
 
             ColorKey colorkey0 = new ColorKey("0", "0");
@@ -102,12 +104,14 @@ namespace SheetTrendReport
         public void test_GetGraphData_missingCombination()
         {
             EAttributeType attribA = EAttributeType.Color;
-            EAttributeType attribB = EAttributeType.UVColor;
+            EAttributeType attribB = EAttributeType.DotGain;
             Set attributes = new Set(new EAttributeType[] { attribA, attribB });
 
             IDeltaEParameters deltas = this.Mocks.CreateMock<IDeltaEParameters>();
 
             Expect.Call(jobSource.GetJobColorData(19, attributes, deltas, true)).Return(jobColorResults);
+            Expect.Call(jobColorResults.NumberSheets).Return(2);
+            Expect.Call(jobColorResults.NumberColorKeys).Return(2);
             Expect.Call(resources.GetTranslatedString("Sheets")).Return("sheets");
 
             ColorKey colorkey0 = new ColorKey("0", "0");
