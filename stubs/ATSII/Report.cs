@@ -152,7 +152,6 @@ namespace Report
             {
                 FrontRow = new SheetSideRow();
                 FrontElement = CreateSideElement("FrontSide");
-                HasFrontData = true;
             }
         }
 
@@ -162,7 +161,6 @@ namespace Report
             {
                 BackRow = new SheetSideRow();
                 BackElement = CreateSideElement("BackSide");
-                HasBackData = true;
             }
         }
 
