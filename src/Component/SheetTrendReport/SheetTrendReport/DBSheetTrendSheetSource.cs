@@ -25,14 +25,15 @@ namespace SheetTrendReport
             xbarValues = new List<double>();
             highValues = new List<double>();
             lowValues = new List<double>();
-            sheetNumbers = new List<int>(jobColorResults.SheetNumbers);
+            sheetNumbers = new List<int>();
             attributeType = attribType;
 
-            foreach (int sheetNumber in sheetNumbers)
+            foreach (int sheetNumber in jobColorResults.SheetNumbers)
             {
                 JobAttributeColorResults jobAttributeColorResults = jobColorResults.GetJobAttributeColorResultsFor(sheetNumber, colorKey);
                 if (jobAttributeColorResults != null)
                 {
+                    sheetNumbers.Add(sheetNumber);
                     JobColorResult jobColorResult = jobAttributeColorResults.GetColorResultFor(attribType);
                     calculator.CalculateJobColorResultValuesFromActualValues(jobColorResult);
 

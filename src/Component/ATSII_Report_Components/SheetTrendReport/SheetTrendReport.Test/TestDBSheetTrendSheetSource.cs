@@ -34,7 +34,7 @@ namespace SheetTrendReport
             ColorKey colorKey = new ColorKey("name", "group");
             EAttributeType attribute = EAttributeType.Color;
 
-            List<int> sheetNumbers = new List<int>(new int[] { 3, 5 });
+            List<int> sheetNumbers = new List<int>(new int[] { 3, 4, 5 });
             Expect.Call(jobColorResults.SheetNumbers).Return(sheetNumbers);
 
             var jobRes3 = this.Mocks.CreateMock<JobAttributeColorResults>();
@@ -45,6 +45,8 @@ namespace SheetTrendReport
             Expect.Call(attributeRes3.AverageValue).Return(5.5);
             Expect.Call(attributeRes3.MaximumActualValue).Return(6.6);
             Expect.Call(attributeRes3.MinimumActualValue).Return(4.4);
+
+            Expect.Call(jobColorResults.GetJobAttributeColorResultsFor(4, colorKey)).Return(null);
 
             var jobRes5 = this.Mocks.CreateMock<JobAttributeColorResults>();
             Expect.Call(jobColorResults.GetJobAttributeColorResultsFor(5, colorKey)).Return(jobRes5);
@@ -62,7 +64,7 @@ namespace SheetTrendReport
                 Assert.AreEqual(new List<double>(new double[] { 5.5, 8.8 }), target.XBarValues);
                 Assert.AreEqual(new List<double>(new double[] { 6.6, 9.9 }), target.HighValues);
                 Assert.AreEqual(new List<double>(new double[] { 4.4, 7.7 }), target.LowValues);
-                Assert.AreEqual(sheetNumbers, target.SheetNumbers);
+                Assert.AreEqual(new List<int>(new int[] { 3, 5 }), target.SheetNumbers);
                 Assert.AreEqual(attribute, target.Attribute);
             });
         }
