@@ -18,11 +18,13 @@ namespace SheetTrendReport
         private ISheetTrendStructureBuilder _structureBuilder;
         private IReportBuilderHelper _helper;
 
-        public SheetTrendGraphGenerator(string baseFileName, ISheetTrendStructureBuilder builder, IReportBuilderHelper helper)
+        public SheetTrendGraphGenerator(string baseFileName, ISheetTrendStructureBuilder builder, IReportBuilderHelper helper, IXmlHelper xmlHelper, IResourceBundle resources)
         {
             _baseFileName = baseFileName;
             _structureBuilder = builder;
             _helper = helper;
+            _xmlHelper = xmlHelper;
+            _resources = resources;
         }
 
 
@@ -33,6 +35,7 @@ namespace SheetTrendReport
         /// <param name="isFront">Whether the graphs are for the front side</param>
         public void GenerateGraphNodes(IList<XBarTrendGraphData> trendData, bool isFront)
         {
+            _reportElement = isFront ? _helper.FrontElement : _helper.BackElement;
             CreateImageFiles(trendData, isFront);
             AppendGraphElements();
          }
@@ -55,8 +58,6 @@ namespace SheetTrendReport
 
         private void AppendGraphElements()
         {
-            _xmlHelper = new XmlHelper();
-            _resources = ResourceManager.GetResourceBundle();
             int i = 0;
            
             foreach (string imageName in _imageFiles)
@@ -71,7 +72,7 @@ namespace SheetTrendReport
         private void AppendGraphElement(string imageName, int index)
         {
             XmlElement graphNode = _xmlHelper.CreateElement(_reportElement, "GraphImage");
-            graphNode.Attributes[ReportTags.ReportConstants.IDAttribute].Value = "graphNode" + index;
+            graphNode.SetAttribute(ReportTags.ReportConstants.IDAttribute, "graphNode" + index);
             AppendGraphNodeValues(imageName, graphNode);
             _xmlHelper.AppendChildToNode(_reportElement, graphNode);
 
@@ -80,13 +81,13 @@ namespace SheetTrendReport
         private void AppendGraphNodeValues(string imageName, XmlElement graphNode)
         {
             XmlElement graphFileElement = _helper.CreateValueElement(EnglishReport.GraphFilename, imageName);
-            graphNode.AppendChild(graphFileElement);
+            _xmlHelper.AppendChildToNode(graphNode, graphFileElement);
 
             string graphAltString = _resources.GetTranslatedString("Error processing graph file: {0}");
 
             string graphAlt = string.Format(graphAltString, imageName);
             XmlElement graphAltElement = _helper.CreateValueElement(EnglishReport.GraphAlt, graphAlt);
-            graphNode.AppendChild(graphAltElement);
+            _xmlHelper.AppendChildToNode(graphNode, graphAltElement);
 
         }
 

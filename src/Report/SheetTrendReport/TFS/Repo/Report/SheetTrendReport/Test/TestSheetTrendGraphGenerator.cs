@@ -27,7 +27,7 @@ namespace SheetTrendReport
             xmlHelper = Mocks.CreateMock<IXmlHelper>();
             resources = Mocks.CreateMock<IResourceBundle>();
 
-            target = new SheetTrendGraphGenerator("filename", structureBuilder, helper);
+            target = new SheetTrendGraphGenerator("filename", structureBuilder, helper, xmlHelper, resources);
         }
 
         [Test]
@@ -40,6 +40,7 @@ namespace SheetTrendReport
             IList<string> imageNames = new string[] { "One", "Two" };
 
             bool isFront = true;
+            Expect.Call(helper.FrontElement).Return(reportNode);
 
             Expect.Call(structureBuilder.BuildStructure(
                 "filename", trendDataList, isFront)
