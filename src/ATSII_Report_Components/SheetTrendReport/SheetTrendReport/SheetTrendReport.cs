@@ -37,9 +37,9 @@ namespace SheetTrendReport
             Dictionary<EAttributeType, bool> attributeTypeSet = ReportBuilderHelper.GetReportAttributeTypesFromLocalMachineConfiguration(factory);
 
             var jobModel = new ModelJobChooser(new JobListFactory().CreateJobListFromDB());
-            var jobChooserLease = new FrmJobChooserView();
-            this._shower = new ShowerWaitDialog(jobChooserLease);
-            new ControllerJobChooser(jobChooserLease, jobModel, this._shower);
+            var jobChooserView = new FrmJobChooserView();
+            this._shower = new ShowerWaitDialog(jobChooserView);
+            new ControllerJobChooser(jobChooserView, jobModel, this._shower);
 
             JobDataSourceFactory jobDataSourceFactory = new JobDataSourceFactory();
             IJobDataSource jobDataSource = jobDataSourceFactory.CreateJobDataSource();
@@ -63,8 +63,8 @@ namespace SheetTrendReport
 
             IResourceBundle resources = new ResourceBundleSheetTrendReport();
             IDBSheetTrendSheetSource sheetSource = new DBSheetTrendSheetSource(calculator);
-            IDBSheetTrendDataFactory factoryItem = new DBSheetTrendDataFactory(resources);
-            IDBSheetTrendDataSource dataSource = new DBSheetTrendDataSource(jobReportSource, sheetSource, factoryItem, reportHelper, resources);
+            IDBSheetTrendDataFactory dataFactory = new DBSheetTrendDataFactory(resources);
+            IDBSheetTrendDataSource dataSource = new DBSheetTrendDataSource(jobReportSource, sheetSource, dataFactory, reportHelper, resources);
             SheetTrendReportBuilder reportBuilder = new SheetTrendReportBuilder(reportHelper, jobInformationDataSource, dataSource, reportStructureBuilder, sheetStructureBuilder, graphGenerator);
 
             ReportDensityOnlyController controller = new ReportDensityOnlyController(jobDataSourceFactory);
@@ -76,7 +76,7 @@ namespace SheetTrendReport
 
             IJobLocker jobLocker = new JobLocker(jobDataSource, genericShower);
 
-            new StandardsReportController(jobChooserLease, jobDataSource, FileFinder.GetReportStylesFullPath(), reportGenerator, factory, jobDataFactory, reportBuilder, attributeTypeSet, reportOptions, controller, genericShower, jobLocker).Run();
+            new StandardsReportController(jobChooserView, jobDataSource, FileFinder.GetReportStylesFullPath(), reportGenerator, factory, jobDataFactory, reportBuilder, attributeTypeSet, reportOptions, controller, genericShower, jobLocker).Run();
         }
 
         public string GetName()
