@@ -16,7 +16,7 @@ namespace SheetTrendReport
         private readonly IXBarTrendGraphGenerator _generator;
         private readonly IReportStructureBuilder reportStructure;
         private readonly ImageSaver _imageSaver;
-        private readonly AlraLio.Utility.FileIO.IFileUtility _fileUtility;
+        private readonly IFileUtility _fileUtility;
 
         public SheetTrendStructureBuilder(IXBarTrendGraphGenerator generator, IReportStructureBuilder reportStructure, ImageSaver imageSaver, IFileUtility fileUtility)
         {
