@@ -120,23 +120,23 @@ namespace SheetTrendReport
             Expect.Call(jobColorResults.ColorKeys).Return(combinations);
             Expect.Call(jobColorResults.CombinationExists(colorkey0, attribA)).Return(false);
             TarTolData targetInfo1A = this.Mocks.CreateMock<TarTolData>();
-            Report.XBarTrendGraphData graph0A = this.Mocks.CreateMock<XBarTrendGraphData>();
+            Report.XBarTrendGraphData graph1A = this.Mocks.CreateMock<XBarTrendGraphData>();
             Expect.Call(jobColorResults.CombinationExists(colorkey1, attribA)).Return(true);
             sheetSource.BuildSheetData(jobColorResults, colorkey1, attribA);
             Expect.Call(jobColorResults.GetTargetFor(colorkey1, attribA)).Return(targetInfo1A);
-            Expect.Call(factory.CreateGraphData(targetInfo1A, colorkey1.ColorName, "sheets", sheetSource)).Return(graph0A);
+            Expect.Call(factory.CreateGraphData(targetInfo1A, colorkey1.ColorName, "sheets", sheetSource)).Return(graph1A);
 
             TarTolData targetInfo0B = this.Mocks.CreateMock<TarTolData>();
-            Report.XBarTrendGraphData graph1B = this.Mocks.CreateMock<XBarTrendGraphData>();
+            Report.XBarTrendGraphData graph0B = this.Mocks.CreateMock<XBarTrendGraphData>();
             Expect.Call(jobColorResults.CombinationExists(colorkey0, attribB)).Return(true);
             sheetSource.BuildSheetData(jobColorResults, colorkey0, attribB);
             Expect.Call(jobColorResults.GetTargetFor(colorkey0, attribB)).Return(targetInfo0B);
-            Expect.Call(factory.CreateGraphData(targetInfo0B, colorkey0.ColorName, "sheets", sheetSource)).Return(graph1B);
+            Expect.Call(factory.CreateGraphData(targetInfo0B, colorkey0.ColorName, "sheets", sheetSource)).Return(graph0B);
             Expect.Call(jobColorResults.CombinationExists(colorkey1, attribB)).Return(false);
 
             ReplayAndVerify(delegate
             {
-                List<Report.XBarTrendGraphData> expected = new List<Report.XBarTrendGraphData> { graph0A, graph1B };
+                List<Report.XBarTrendGraphData> expected = new List<Report.XBarTrendGraphData> { graph1A, graph0B };
 
                 IList<Report.XBarTrendGraphData> actual = target.GetGraphData(19, attributes, deltas, true);
                 Assert.AreEqual(expected, actual);
